@@ -11,8 +11,6 @@ public class KeepAspect : MonoBehaviour
 		// 16:9 is the aspect ratio at which the camera uses mfNormalFOV unchanged.
 		float		fRefRatio = 16.0f / 9.0f;
 		
-		// pixelWidth and pixelHeight are ints, so this divides as integers: 1920x1080 gives 1, not
-		// 1.78, so the FOV becomes 40 * 1.78 = 71.1.
-		camera.fieldOfView = mfNormalFOV * fRefRatio / ( camera.pixelWidth / camera.pixelHeight );
+		camera.fieldOfView = mfNormalFOV * fRefRatio / ( (float)camera.pixelWidth / camera.pixelHeight );
 	}
 }

@@ -98,8 +98,7 @@ namespace Management
 				string[] asNames = sValues.Split( new char[]{ '|' }, System.StringSplitOptions.RemoveEmptyEntries );
 				foreach( string sName in asNames )
 				{
-					// Returning early changes nothing, because Start ends after this loop anyway.
-					if( sName == name )		return;
+					if( sName == name )		{ SelectCard(); return; }
 				}
 			}
 			
@@ -356,7 +355,7 @@ namespace Management
 						mAnim.SetTrigger( "Pressed" );
 					}
 				}
-				else if( GameManager.Instance.mGameState == GameState.BeforeStart )
+				else if( GameManager.Instance.mGameState == GameState.Choosing )
 				{
 					// Before the game starts, clicking an author card adds it to or removes it
 					// from the selection.

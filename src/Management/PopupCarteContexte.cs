@@ -1,0 +1,10 @@
+namespace Management
+{
+	public class PopupCarteContexte : CardPopup< PopupCarteContexte >
+	{
+		public void OpenPopupCarteContexte( Card card )
+		{
+			Open( card );
+		}
+	}
+}

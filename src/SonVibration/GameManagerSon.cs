@@ -1,0 +1,7 @@
+namespace SonVibration
+{
+  public class GameManagerSon : Singleton<GameManagerSon>
+  {
+    public MoyenProtection mProtection = MoyenProtection.Rien;
+  }
+}

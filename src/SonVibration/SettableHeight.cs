@@ -1,0 +1,7 @@
+namespace SonVibration
+{
+  public class SettableHeight : Singleton<SettableHeight>
+  {
+    public float height;
+  }
+}
