@@ -74,7 +74,7 @@ static partial class Levels
 		film.audioClip = AudioClip.Create( "SonFilm", 8000 * 10, 1, 8000, false, false );
 		video.GetComponent< RawImage >().texture = film;
 		VideoControls controls = video.AddComponent< VideoControls >();
-		Button( "OuvrirFilm", canvas, 960, 420, "Voir le film", () => controls.Initialize( film ) );
+		Button( "OuvrirFilm", canvas, 960, 420, "Voir le film", () => video.SetActive( true ) ).onClick.AddListener( () => controls.Initialize( film ) );
 		Button playPause = Button( "LectureFilm", video.transform, -200, -150, "", controls.TogglePlayPause );
 		controls.mPlayIcon = UI( "IconeLecture", playPause.transform, 0, 0, typeof( Image ) );
 		controls.mPlayIcon.GetComponent< Image >().sprite = Named< Sprite >( "Lecture" );
@@ -85,5 +85,6 @@ static partial class Levels
 		controls.mVolumeSlider = UI( "VolumeFilm", video.transform, 100, -150 ).AddComponent< Slider >();
 		controls.mVolumeSlider.value = 1;
 		controls.mVolumeSlider.onValueChanged.AddListener( v => controls.UpdateVolume() );
+		video.SetActive( false );
 	}
 }

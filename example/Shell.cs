@@ -40,9 +40,9 @@ public class Shell
 			{
 				frames = Do( words );
 			}
-			catch( Exception e ) when( e is InvalidOperationException || e is FormatException || e is IndexOutOfRangeException )
+			catch( Exception e )
 			{
-				mOut.WriteLine( "error: " + ( e is InvalidOperationException ? e.Message : "usage: " + line ) );
+				mOut.WriteLine( "error: " + ( e is FormatException || e is IndexOutOfRangeException ? "usage: " + line : e.Message ) );
 			}
 		} );
 		for( int i = 1; i < frames; i++ )	Application.RunFrame();
