@@ -62,8 +62,8 @@ public class Shell
 			case "unfocus":
 				foreach( GameObject go in UnityEngine.Object.FindObjectsOfType< GameObject >() )	go.SendMessage( "OnApplicationFocus", false );
 				break;
-			case "slide":	Usable< Slider >( words[ 1 ] ).value = Number( words[ 2 ] ); break;
-			case "type":	Usable< InputField >( words[ 1 ] ).text = string.Join( " ", words.Skip( 2 ) ); break;
+			case "slide":	Usable< Slider >( Target( words[ 1 ] ) ).value = Number( words[ 2 ] ); break;
+			case "type":	Usable< InputField >( Target( words[ 1 ] ) ).text = string.Join( " ", words.Skip( 2 ) ); break;
 			case "wait":	return (int)Math.Max( 1, Math.Round( Number( words[ 1 ] ) / Time.deltaTime ) );
 			case "level":	Application.LoadLevel( words[ 1 ] ); break;
 			case "show":	break;
@@ -86,21 +86,21 @@ public class Shell
 		return go;
 	}
 
-	static T Usable< T >( string name ) where T : Selectable
+	static T Usable< T >( GameObject go ) where T : Selectable
 	{
-		T selectable = Target( name ).GetComponent< T >();
+		T selectable = go.GetComponent< T >();
 		if( selectable == null || !selectable.enabled || !selectable.interactable )
-			throw new InvalidOperationException( name + " is not an interactable " + typeof( T ).Name );
+			throw new InvalidOperationException( go.name + " is not an interactable " + typeof( T ).Name );
 		return selectable;
 	}
 
 	static void Click( GameObject go )
 	{
 		EventTrigger trigger = go.GetComponent< EventTrigger >();
-		if( go.GetComponent< Button >() != null )		Usable< Button >( go.name ).onClick.Invoke();
+		if( go.GetComponent< Button >() != null )		Usable< Button >( go ).onClick.Invoke();
 		else if( go.GetComponent< Toggle >() != null )
 		{
-			Toggle toggle = Usable< Toggle >( go.name );
+			Toggle toggle = Usable< Toggle >( go );
 			toggle.isOn = !toggle.isOn;
 		}
 		else if( trigger != null && trigger.enabled )	trigger.onClick.Invoke();
