@@ -68,7 +68,7 @@ public class VideoControls : MonoBehaviour
 	
 	public void Stop ()
 	{
-		if(mThisMovie != null && mThisMovie.isReadyToPlay && mThisMovie.isPlaying)
+		if(mThisMovie != null && mThisMovie.isReadyToPlay)
 		{
 			mThisMovie.Stop ();
 			mThisAudio.Stop();

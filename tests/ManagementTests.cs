@@ -35,7 +35,7 @@ public class ManagementTests : Play
 	[Fact]
 	public void ChoosingAuthorsUnlocksTheStartFromFour()
 	{
-		Run( "level Management", "click Fayol", "click Taylor", "click Mayo" );
+		Run( "level Management", "level Menu", "level Management", "click Fayol", "click Taylor", "click Mayo" );
 		Assert.Equal( "Quatre auteurs requis", StartText );
 		Assert.False( Get< Button >( "BoutonCommencer" ).interactable );
 		Run( "click Weber" );
@@ -57,12 +57,22 @@ public class ManagementTests : Play
 		Assert.Equal( 10, Manager.maContextCards.Count );
 		Assert.True( Top.mDraggingScript.enabled );
 		Assert.All( Manager.mContextDeck.mDeck, c => Assert.False( c.mDraggingScript.enabled ) );
+		// With a card count above the matching cards, all of them are dealt.
+		Run( "level Management", "wait 0.1" );
+		Manager.miCardsCount = 20;
+		Run( "click BoutonCommencer", "wait 0.2" );
+		int matching = Resources.LoadAll< GameObject >( "Prefabs/Management/CartesContexte" ).Count( p => Line( p.GetComponent< Card >() ) > 0 );
+		Assert.Equal( matching, Manager.maContextCards.Count );
 	}
 
 	[Fact]
 	public void PlacedCardsSnapToLinesOrGoBack()
 	{
 		Begin();
+		Card buried = Manager.mContextDeck.mDeck[ 0 ];
+		Run( "drag " + buried.name + " 5000 5000", "wait 0.2" );
+		Assert.Equal( Manager.mContextDeck, buried.mOwner );
+		Assert.NotNull( Top );
 		Card card = Top;
 		Run( "drag " + card.name + " 5000 5000", "wait 0.2" );
 		Assert.Equal( Manager.mContextDeck, card.mOwner );

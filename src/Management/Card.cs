@@ -291,7 +291,7 @@ namespace Management
 			if( eventData.button != PointerEventData.InputButton.Left )	
 				return;
 			
-			if( mbIsInTransition || mType == CardType.Character || GameManager.Instance.mGameState != GameState.Playing )			
+			if( mbIsInTransition || mType == CardType.Character || !mDraggingScript.enabled || GameManager.Instance.mGameState != GameState.Playing )			
 					return;
 			
 			// Drags that start within 0.1 s of the last drop are ignored, so one quick gesture

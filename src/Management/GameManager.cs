@@ -65,7 +65,7 @@ namespace Management
 			mEndButtonsGroup.SetActive( false );
 			
 			// Unsubscribed in StartGame, so changes to the selection after that no longer refresh
-			// the start button.
+			// the start button, and in OnDestroy if the level is left before a start.
 			Card.OnAuthorSelected += CheckAuthorCounts;
 			
 			foreach( GameObject current in this.maDeactivateOnStart )
@@ -89,6 +89,11 @@ namespace Management
 		void Update () 
 		{
 			if( mGameState == GameState.Playing )		mfGameTime += Time.deltaTime;
+		}
+		
+		void OnDestroy()
+		{
+			Card.OnAuthorSelected -= CheckAuthorCounts;
 		}
 		
 		private void CheckAuthorCounts()
@@ -181,13 +186,10 @@ namespace Management
                     potentialCards.Remove(currentCard);
                 }
 
-                // Then random cards fill up to miCardsCount; this loops forever if the pool runs
-                // out before the count is reached.
-                while (selectedCards.Count < miCardsCount)
+                // Then random cards fill up to miCardsCount, or until the pool runs out.
+                while (selectedCards.Count < miCardsCount && potentialCards.Count > 0)
                 {
-                    // Random.Range with ints leaves out the maximum, so the last card in
-                    // potentialCards is never drawn.
-                    Card toAdd = potentialCards[Random.Range(0, potentialCards.Count - 1)];
+                    Card toAdd = potentialCards[Random.Range(0, potentialCards.Count)];
                     bool canBeAdded = true;
                     // Counts selectedCards that list this card's single matching author.
                     if (toAdd.GetCompatibleAuthorsCount(selectedCards) == 1)

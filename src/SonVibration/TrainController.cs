@@ -230,10 +230,12 @@ namespace SonVibration
       if (nbPassagesText != null) {
         nbPassagesText.text = "Nombre de passages du train : " + passageCount;
       }
-      if (ShouldIStayOrShouldIGo () != null) {
-        Feux.Instance.canGo = true;
-      } else {
+      var con = ShouldIStayOrShouldIGo ();
+      // As in SendTrain, only a rail problem turns the light red.
+      if (con != null && con.location == ConsequenceLocation.Rail) {
         Feux.Instance.canGo = false;
+      } else {
+        Feux.Instance.canGo = true;
       }
     }
 

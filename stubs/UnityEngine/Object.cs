@@ -189,7 +189,14 @@ namespace UnityEngine
 		[NonSerialized] public GameObject gameObject;
 
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public Transform transform { get { return gameObject.transform; } }
+		public Transform transform
+		{
+			get
+			{
+				if( destroyed )		throw new InvalidOperationException( "the " + GetType().Name + " of " + gameObject.name + " has been destroyed" );
+				return gameObject.transform;
+			}
+		}
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public Camera camera { get { return GetComponent< Camera >(); } }
 		public Renderer renderer { get { return GetComponent< Renderer >(); } }
