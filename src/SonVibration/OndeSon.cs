@@ -25,15 +25,15 @@ namespace SonVibration
     public static OndeSon GetOndeFor (List<OndeSon> list, MoyenProtection mProtec, PriseDeSon priseSon)
     {      
       if (priseSon != PriseDeSon.DevantLaMaison) {
-        foreach (var i in list) {
-          if (i.mPriseDeSon == priseSon)
-            return i;
+        foreach (var onde in list) {
+          if (onde.mPriseDeSon == priseSon)
+            return onde;
         }
       } 
       else {
-        foreach (var i in list) {
-          if (i.mPriseDeSon == priseSon && i.mProtection == mProtec)
-            return i;
+        foreach (var onde in list) {
+          if (onde.mPriseDeSon == priseSon && onde.mProtection == mProtec)
+            return onde;
         }
       }
       return null;

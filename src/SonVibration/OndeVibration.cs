@@ -24,13 +24,13 @@ namespace SonVibration
     public Granulometrie granulo;
     public Sprite msOndeSprite;
 
-    public static OndeVibration GetOndeFor (List<OndeVibration> list, MesureDeVibration priseSon, Granulometrie g, float h)
+    public static OndeVibration GetOndeFor (List<OndeVibration> list, MesureDeVibration mesure, Granulometrie g, float h)
     {      
-      foreach (var i in list) {
+      foreach (var onde in list) {
         // Height is compared with exact float equality, so h must equal the stored hauteur
         // exactly. The first match wins, and the method returns null when nothing matches.
-        if (i.mPriseDeSon == priseSon && i.granulo == g && i.hauteur == h)
-          return i;
+        if (onde.mPriseDeSon == mesure && onde.granulo == g && onde.hauteur == h)
+          return onde;
       }
       return null;
     }

@@ -172,10 +172,10 @@ namespace SonVibration
       // The file goes to the Desktop, under the typed name.
       var path = Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Desktop), txt);
       
-      var b = AudioRecorder.SaveTrainSound (mAudioSource.clip, path);
+      var saved = AudioRecorder.SaveTrainSound (mAudioSource.clip, path);
 
       GameObject.Find ("PanelSauvegarde").GetComponent<SaveScreen> ().Close ();
-      if (b) {
+      if (saved) {
         PanelAvertissement.Instance.Show ("Son sauvegardé !");
       }
       else {
@@ -195,7 +195,7 @@ namespace SonVibration
 
       var path = Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Desktop), txt);   
 
-      bool b = true;
+      bool saved = true;
       try
       {
         // Existing files are overwritten. Any failure stops the loop, and files already copied
@@ -203,20 +203,20 @@ namespace SonVibration
         if (!Directory.Exists (path))
           Directory.CreateDirectory (path);
 
-        foreach (var i in currentOnde.fichiersVibrations)
+        foreach (var fichier in currentOnde.fichiersVibrations)
         {
-          var pathSrc = Path.Combine (Application.streamingAssetsPath, i + ".wav");
-          var pathDest = Path.Combine (path, i + ".wav");
+          var pathSrc = Path.Combine (Application.streamingAssetsPath, fichier + ".wav");
+          var pathDest = Path.Combine (path, fichier + ".wav");
           File.Copy(pathSrc, pathDest, true);
         }
       }
       catch(System.Exception e)
       {
         Debug.LogError (e.ToString ());
-        b = false;
+        saved = false;
       }
 
-      if (b) {
+      if (saved) {
         PanelAvertissement.Instance.Show ("Vibrations sauvegardées !");
       }
       else {
@@ -262,10 +262,10 @@ namespace SonVibration
     public void UpdateConsequences (string location)
     {
       // Any string other than "Maison" maps to Rail.
-      var neednedlocation = location == "Maison" ? ConsequenceLocation.Maison : ConsequenceLocation.Rail;
+      var neededLocation = location == "Maison" ? ConsequenceLocation.Maison : ConsequenceLocation.Rail;
       foreach (var c in listConsequences) {
         // Active consequences at the other location are left as they are.
-        if (c.NeedsActivation () && c.location == neednedlocation) {
+        if (c.NeedsActivation () && c.location == neededLocation) {
           c.Open ();   
         } else if (! c.NeedsActivation ()) {
           c.Close ();
