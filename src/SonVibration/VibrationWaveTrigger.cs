@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace SonVibration
 {
-	public class VibrationWaveTrigger : Singleton<SonVibration.VibrationWaveTrigger>
+	public class VibrationWaveTrigger : Singleton<VibrationWaveTrigger>
 	{
 		public GameObject thisWave;
 		public float waveIntensity;
