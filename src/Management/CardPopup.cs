@@ -20,7 +20,7 @@ namespace Management
 		protected void Open( Card card )
 		{
 			mPicture.sprite = card.GetComponent< Image >().sprite;
-			transform.localScale = new Vector3( 1, 1, 1 );
+			transform.localScale = Vector3.one;
 			DarkBackground.Instance.isActive = true;
 			mState = PopupState.Open;
 		}

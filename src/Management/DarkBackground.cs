@@ -17,7 +17,7 @@ namespace Management
 			{
 				if( value )
 				{
-					transform.localScale = new Vector3( 1, 1, 1 );
+					transform.localScale = Vector3.one;
 				}
 				else
 				{

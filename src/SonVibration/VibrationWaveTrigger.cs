@@ -22,7 +22,7 @@ namespace SonVibration
 			if (other.CompareTag ("Train")) {
 				thisWave.SetActive (true);
 				// The offset is reset so the wave animation restarts on each passage.
-				thisWave.renderer.material.mainTextureOffset = new Vector2 (0, 0);
+				thisWave.renderer.material.mainTextureOffset = Vector2.zero;
 				Material m = thisWave.renderer.material;
 				Color c = m.color;
 				// Mathf.Lerp clamps waveIntensity to 0–1, so it becomes the alpha directly.
