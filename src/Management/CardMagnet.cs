@@ -6,7 +6,7 @@ namespace Management
 	public class CardMagnet : MonoBehaviour
 	{
 		/// <summary>
-		/// This constant is never read in the shown code.
+		/// Not read: Card.GetClosestMagnet uses Card.MAGNET_DISTANCE.
 		/// </summary>
 		private const float MAGNET_DISTANCE = 10.0f;
 		
